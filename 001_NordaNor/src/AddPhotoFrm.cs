@@ -50,9 +50,9 @@ namespace NordaNor
         private string GetSmallImageData()
         {
             string s = txtphotoPath.Text;
-            // Splits the chosen file path on backslashes: the last part is the file name, the one
-            // before it the folder.
-            string[] arrPath = s.Split(new char[] { '\\' });
+            // Splits the chosen file path on either separator: the last part is the file name, the
+            // one before it the folder.
+            string[] arrPath = s.Split(new char[] { '\\', '/' });
             Image p1 = new System.Drawing.Bitmap(txtphotoPath.Text);
             // Thumbnails are stretched to 230x180 regardless of aspect ratio, matching the frame
             // drawn in InfoFrm.

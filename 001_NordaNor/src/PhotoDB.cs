@@ -38,8 +38,8 @@ namespace NordaNor
 			else
 			{
 				// Catalogue paths are relative and start with a backslash, e.g. "\a\b.jpg" becomes
-				// "\Program Files\FilePath\a\b.jpg".
-				string strFileName = @"\Program Files\FilePath"+strFile;
+				// "\Program Files\FilePath\a\b.jpg", with each backslash read as the folder separator.
+				string strFileName = (@"\Program Files\FilePath"+strFile).Replace('\\', Path.DirectorySeparatorChar);
 
 				if(File.Exists(strFileName))
 				{

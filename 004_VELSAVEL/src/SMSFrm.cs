@@ -166,7 +166,8 @@ namespace VELSAVEL
             ListView.ListViewItemCollection items = this.lvwMessages.Items;
             foreach (ListViewItem li in items)
             {
-                if (li.Checked)
+                // ItemCheck comes before the box changes: the ticked item counts by its new value.
+                if (li.Index == e.Index ? e.NewValue == CheckState.Checked : li.Checked)
                 {
                     this.txtMsgDetail.Text += "对方号码：" + li.SubItems[1].Text + "\r\n";
                     this.txtMsgDetail.Text += "发送时间：" + li.SubItems[2].Text + "\r\n";

@@ -42,6 +42,21 @@ namespace VELSAVEL
                 port.DataReceived += new
                     SerialDataReceivedEventHandler(port_DataReceived);
                 port.Open();
+                // Mono never raises DataReceived, so while the port is open a background thread
+                // also signals whenever bytes are waiting; it ends quietly when the port closes.
+                new Thread(delegate()
+                {
+                    try
+                    {
+                        while (port.IsOpen)
+                        {
+                            if (port.BytesToRead > 0)
+                                receiveNow.Set();
+                            Thread.Sleep(10);
+                        }
+                    }
+                    catch { }
+                }) { IsBackground = true }.Start();
             }
             catch (Exception ex)
             {
