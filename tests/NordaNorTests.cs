@@ -49,17 +49,20 @@ namespace Tests
             public int Current { get { return UI.Field<int>(this, "intCurrentIndex"); } }
         }
 
+        static ToolBarButton Button(InfoFrm frm, string toolTip)
+        {
+            return frm.Controls.OfType<ToolBar>().Single().Buttons.Cast<ToolBarButton>().Single(b => b.ToolTipText == toolTip);
+        }
+
         static void Click(InfoFrm frm, string toolTip)
         {
-            ToolBar bar = frm.Controls.OfType<ToolBar>().Single();
-            ToolBarButton button = bar.Buttons.Cast<ToolBarButton>().Single(b => b.ToolTipText == toolTip);
-            UI.Call(bar, "OnButtonClick", new ToolBarButtonClickEventArgs(button));
+            ToolBarButton button = Button(frm, toolTip);
+            UI.Call(button.Parent, "OnButtonClick", new ToolBarButtonClickEventArgs(button));
         }
 
         static bool[] PagingEnabled(InfoFrm frm)
         {
-            return new[] { "最前", "前一个", "下一个", "最后" }.Select(t =>
-                frm.Controls.OfType<ToolBar>().Single().Buttons.Cast<ToolBarButton>().Single(b => b.ToolTipText == t).Enabled).ToArray();
+            return new[] { "最前", "前一个", "下一个", "最后" }.Select(t => Button(frm, t).Enabled).ToArray();
         }
 
         [Fact]
