@@ -90,9 +90,13 @@ namespace Tests
             Main main = new Main();
             main.Press(300, 250);
             Assert.Empty(UI.Dismissing(() => main.Press(30, 35)));
+            // A swipe that begins on the centre cover arms no tap and leaves its shadow drawn.
+            main.Press(150, 100);
+            Assert.False(UI.Field<bool>(main, "bSelectDown"));
+            Assert.Empty(UI.Dismissing(() => main.Press(30, 35)));
 
             InfoFrm info = (InfoFrm)UI.Dismissing(() => main.Press(150, 155)).Single();
-            Assert.Same(main.DI[1], info.diCurrentlyData);
+            Assert.Same(main.DI[2], info.diCurrentlyData);
             main.Dispose();
         }
 
@@ -117,6 +121,8 @@ namespace Tests
             DataInfo album = info.diCurrentlyData;
             Assert.Equal(0, album.Index);
             Assert.Equal(3, album.lstBmp.Count(b => b != null));
+            new InfoFrm(new PhotoDB(), main.DI, 0).Dispose();
+            Assert.Equal(3, album.lstBmp.Count);
 
             Click(info, "下一个");
             Assert.Equal(1, album.Index);
@@ -151,6 +157,8 @@ namespace Tests
 
             // As the Add window then runs on its own, with the dialog's path.
             add.Show();
+            Assert.Single(UI.Dismissing(() => UI.Find<Button>(add, "btnAdd").PerformClick()));
+            Assert.False(add.IsDisposed);
             UI.Find<ComboBox>(add, "cBoxText").SelectedIndex = 1;
             UI.Find<TextBox>(add, "txtphotoPath").Text = app.Path + "/shots/beach.jpg";
             UI.Find<TextBox>(add, "txtTitle").Text = "海滩";

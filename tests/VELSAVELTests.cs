@@ -90,6 +90,7 @@ namespace Tests
         {
             helper.ClosePort(port);
             Assert.False(port.IsOpen);
+            Assert.False(helper.sendMsg(port, "13800138000", "13912345678", "Hi"));
         }
 
         [Fact]
@@ -98,6 +99,19 @@ namespace Tests
             Assert.Null(helper.ExecCommand(port, "AT+CPIN?", 600));
             Assert.EndsWith("\r\nOK\r\n", helper.ExecCommand(port, "AT", 600));
             helper.ClosePort(port);
+        }
+
+        [Fact]
+        public void ConnectingWithoutSettingsOrReadingUnconnectedIsReported()
+        {
+            helper.ClosePort(port);
+            SMSFrm frm = new SMSFrm();
+            frm.Show();
+            Assert.Single(UI.Dismissing(() => UI.Find<Button>(frm, "btnOK").PerformClick()));
+            Assert.Equal("还没有连接上....", UI.Find<Label>(frm, "lblConnectionStatus").Text);
+            UI.Find<TabControl>(frm, "tabControl1").SelectedIndex = 2;
+            Assert.Single(UI.Dismissing(() => UI.Find<Button>(frm, "btnRead").PerformClick()));
+            frm.Close();
         }
 
         [Fact]
@@ -130,6 +144,14 @@ namespace Tests
             string wrong = null;
             Assert.Single(UI.Dismissing(() => wrong = pdu.telc("123")));
             Assert.Equal("", wrong);
+        }
+
+        [Fact]
+        public void UserDataLengthCountsTheTrimmedText()
+        {
+            int length;
+            Assert.EndsWith("0400480069", pdu.GetPduEncode("13800138000", "13912345678", " Hi ", out length));
+            Assert.Equal(4, length);
         }
 
         [Fact]

@@ -59,6 +59,8 @@ namespace NordaNor
             Image p = new Bitmap(230, 180);
             Graphics wkg = Graphics.FromImage(p);
             wkg.DrawImage(p1, new Rectangle(0, 0, 230, 180), new Rectangle(0, 0, p1.Width, p1.Height), GraphicsUnit.Pixel);
+            wkg.Dispose();
+            p1.Dispose();
             // IndexOf finds the first occurrence of the file name, so a folder containing the same
             // text gives a wrong prefix.
             int flag = txtphotoPath.Text.IndexOf(arrPath[arrPath.Length - 1]);
@@ -67,6 +69,7 @@ namespace NordaNor
             // becomes "\x\y\smallp.jpg".
             string addr = newFilename + "small" + arrPath[arrPath.Length - 1];//小图
             p.Save(addr, System.Drawing.Imaging.ImageFormat.Jpeg);
+            p.Dispose();
             // Catalogue path keeps only the parent folder, e.g. "\y\smallp.jpg"; GetImage resolves
             // it under the app folder, so the source must sit in a subfolder there.
             newthumbfile = @"\" + arrPath[arrPath.Length - 2] + @"\small" + arrPath[arrPath.Length - 1];//小图相对路径
@@ -85,7 +88,16 @@ namespace NordaNor
             bool flagend = false;
 
             //生成小图
-            newthumbfile = GetSmallImageData();
+            try
+            {
+                newthumbfile = GetSmallImageData();
+            }
+            catch
+            {
+                // No picture chosen, or a file that is no picture: nothing is added.
+                MessageBox.Show("请选择一张图片！");
+                return;
+            }
 
             //新建XML集
             XmlDocument doc = new XmlDocument();

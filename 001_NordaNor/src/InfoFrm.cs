@@ -35,9 +35,8 @@ namespace NordaNor
             DIS = di;
             diCurrentlyData = di[index];
 
-            // Each open appends to lstBmp without clearing it, so reopening an album grows the
-            // list; indexing still starts at 0, so the first entries shown are the earliest
-            // loaded.
+            // Each open loads the album's pictures afresh, in place of those of an earlier open.
+            diCurrentlyData.lstBmp.Clear();
             for (int i = 0; i < diCurrentlyData.lstImagePath.Count; i++)
             {
                 diCurrentlyData.lstBmp.Add(pdb.GetImage(diCurrentlyData.lstImagePath[i]));
@@ -225,22 +224,24 @@ namespace NordaNor
 				StringFormat m_sf = new StringFormat();
 				m_sf.Alignment = StringAlignment.Near;
 
-				e.Graphics.FillRectangle(new SolidBrush(Color.White), 0, 0, Width, Height);
+				e.Graphics.FillRectangle(Brushes.White, 0, 0, Width, Height);
 
                 // Assumes lstTitle and lstBmp each have at least Count entries; a shorter array
                 // throws here.
                 if (diCurrentlyData.lstTitle[diCurrentlyData.Index].Length > 0)
                 {
-                    e.Graphics.DrawString(diCurrentlyData.lstTitle[diCurrentlyData.Index], font, new SolidBrush(Color.Black), new RectangleF(10, 30, 30, 200), m_sf);
+                    e.Graphics.DrawString(diCurrentlyData.lstTitle[diCurrentlyData.Index], font, Brushes.Black, new RectangleF(10, 30, 30, 200), m_sf);
                 }
 				
                 if(diCurrentlyData.lstBmp[diCurrentlyData.Index]!=null)
 				{
 					// The black rectangle is offset 4 pixels right and down from the image to act
 					// as a drop shadow.
-					e.Graphics.FillRectangle(new SolidBrush(Color.Black), new Rectangle(49, 32, 230, 180));
+					e.Graphics.FillRectangle(Brushes.Black, new Rectangle(49, 32, 230, 180));
 					e.Graphics.DrawImage(diCurrentlyData.lstBmp[diCurrentlyData.Index], 45, 28);
 				}
+				font.Dispose();
+				m_sf.Dispose();
 			}
 		}
 

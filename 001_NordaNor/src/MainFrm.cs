@@ -61,24 +61,26 @@ namespace NordaNor
 			m_sf.Alignment = StringAlignment.Center;//当前显示的图片类型
 			m_sf.LineAlignment = StringAlignment.Center;
 
-			graphics.FillRectangle(new SolidBrush(Color.White), 0, 0, Width, Height);
+			graphics.FillRectangle(Brushes.White, 0, 0, Width, Height);
 
 			strInfo = DI[GetIndex(PhotoDB.IndexType.Current)].Text;
 
 			//绘制图片标题
-			graphics.DrawString(strInfo, font,new SolidBrush(Color.DarkGreen), new RectangleF(0,10,320,20), m_sf);
+			graphics.DrawString(strInfo, font,Brushes.DarkGreen, new RectangleF(0,10,320,20), m_sf);
+			font.Dispose();
+			m_sf.Dispose();
 
 			//绘制当前图片，当前图片的阴影大小
-			if(!bSelectDown) graphics.FillRectangle(new SolidBrush(Color.Black), new Rectangle(93,53,128,128));
+			if(!bSelectDown) graphics.FillRectangle(Brushes.Black, new Rectangle(93,53,128,128));
 			// Assumes every album has a loaded thumbnail; a null bmp throws when drawn.
 			graphics.DrawImage(DI[GetIndex(PhotoDB.IndexType.Current)].bmp, 90, 50);
 
 			//绘制左图
-			graphics.FillRectangle(new SolidBrush(Color.Black), new Rectangle(-7,77,90,80));
+			graphics.FillRectangle(Brushes.Black, new Rectangle(-7,77,90,80));
 			graphics.DrawImage(DI[GetIndex(PhotoDB.IndexType.Front)].bmp,new Rectangle(-10,74,90,80), srcRc, GraphicsUnit.Pixel);
 
 			//绘制右图
-			graphics.FillRectangle(new SolidBrush(Color.Black), new Rectangle(232,77,95,80));			
+			graphics.FillRectangle(Brushes.Black, new Rectangle(232,77,95,80));			
 			graphics.DrawImage(DI[GetIndex(PhotoDB.IndexType.Next)].bmp, new Rectangle(228,74,95,80), srcRc, GraphicsUnit.Pixel);
 			// Everything is composed off-screen first, then copied to the window once to avoid
 			// flicker.
@@ -135,6 +137,9 @@ namespace NordaNor
 
 				if(fWidth>intMoveSpace)
 				{
+					// A swipe that began on the centre thumbnail is no tap: it disarms it.
+					MouseClickFlag = false;
+					bSelectDown = false;
 					if(bWay)
 					{
 						// Dragging right brings the previous album to the centre.

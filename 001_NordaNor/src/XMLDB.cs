@@ -17,9 +17,10 @@ namespace NordaNor
         /// <returns></returns>
         public DataInfo[] XMLDeserialize(string XmlFile)
         {
+            Stream reader = null;
             try
             {
-                Stream reader = new FileStream(XmlFile, FileMode.Open, FileAccess.Read, FileShare.None);
+                reader = new FileStream(XmlFile, FileMode.Open, FileAccess.Read, FileShare.None);
                 XmlSerializer xml = new XmlSerializer(typeof(DataInfo[]));
                 DataInfo[] rp = (DataInfo[])xml.Deserialize(reader);
                 if (rp == null)
@@ -29,13 +30,14 @@ namespace NordaNor
                     // caller.
                     Application.Exit();
                 }
-                // Not reached when Deserialize throws, so the stream stays open on that path.
+                // Not reached when Deserialize throws; the catch closes the stream on that path.
                 reader.Close();
 
                 return rp;
             }
             catch (Exception Expt)
             {
+                if (reader != null) reader.Close();
                 // Every failure is reported and turned into null, so callers must handle a null
                 // array.
                 MessageBox.Show("反序列化失败:" + XmlFile + "<" + Expt.Message + ">", "电子相册开发");

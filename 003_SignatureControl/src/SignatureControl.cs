@@ -37,11 +37,13 @@ public class SignatureControl : System.Windows.Forms.UserControl
 		_stylusCaptured = false;
 		// Recreating the bitmap on every resize discards any signature drawn so far; a zero width
 		// or height makes the Bitmap constructor throw.
+		if (_signatureSurface != null) _signatureSurface.Dispose();
+		if (_bitmap != null) _bitmap.Dispose();
 		_bitmap = new Bitmap(this.Size.Width, this.Size.Height);
 		if (_bitmap != null) {
 			_signatureSurface =Graphics.FromImage(_bitmap);
 			if (_signatureSurface != null) {
-				_signatureSurface.FillRectangle(new SolidBrush(Color.White), 0, 0, this.Size.Width, this.Size.Height);
+				_signatureSurface.FillRectangle(Brushes.White, 0, 0, this.Size.Width, this.Size.Height);
 			}
 		}
 	}
@@ -91,6 +93,7 @@ public class SignatureControl : System.Windows.Forms.UserControl
 			if (_signatureSurface != null) {
 				Pen signPen = new Pen(signColor, signWidth);
 				_signatureSurface.DrawLine(signPen, _oldX, _oldY, x, y);
+				signPen.Dispose();
 			}
 			//set the render Rectangle invalid state
 			Invalidate(new Rectangle(Math.Min(x, _oldX),
@@ -110,7 +113,7 @@ public class SignatureControl : System.Windows.Forms.UserControl
 		if (_signatureSurface != null) {
 			// Only the surface is filled; the bitmap behind it is the same object, so the saved
 			// image is wiped too.
-			_signatureSurface.FillRectangle(new SolidBrush(Color.White), 0, 0, this.Size.Width, this.Size.Height);
+			_signatureSurface.FillRectangle(Brushes.White, 0, 0, this.Size.Width, this.Size.Height);
 			this.Invalidate();
 		}
 	}
@@ -126,6 +129,10 @@ public class SignatureControl : System.Windows.Forms.UserControl
 	protected override void Dispose(bool disposing) {
 		if( disposing && components != null) {
 			components.Dispose();
+		}
+		if (disposing && _signatureSurface != null) {
+			_signatureSurface.Dispose();
+			_bitmap.Dispose();
 		}
 		base.Dispose(disposing);
 	}

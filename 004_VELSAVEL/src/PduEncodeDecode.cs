@@ -22,7 +22,7 @@ namespace VELSAVEL
             string str1 = "";//目标字符串
             leng = MobileNum.Trim().Length;//字符串长度
             // Only 11- or 13-character numbers are accepted; anything else shows a message box and
-            // returns an empty string, which the caller still concatenates into the PDU.
+            // returns an empty string, for which GetPduEncode gives no PDU.
             if (leng != 11 && leng != 13)
             {
                 MessageBox.Show("wrong number:" + MobileNum);
@@ -91,9 +91,9 @@ namespace VELSAVEL
             string lenm;//计算编码内容长度
             string smsg;//短信内容转换
             string tem;
-            // User-data length in octets: two per UTF-16 code unit. It is taken before Trim, so
-            // leading or trailing spaces make it larger than the encoded text.
-            length = Message.Length * 2;
+            // User-data length in octets: two per UTF-16 code unit of the trimmed text that is
+            // encoded below.
+            length = Message.Trim().Length * 2;
             //计算编码字节数
             lenm = (length).ToString("X");
             // Pads to two hex digits only below 16; a value of 256 or more would give three digits
@@ -104,6 +104,8 @@ namespace VELSAVEL
             }
             teln1 = telc(CenterNo.Trim());
             teln2 = telc(PhoneNo.Trim());
+            if (teln1 == "" || teln2 == "")
+                throw new ArgumentException("wrong number");
             smsg = ascg(Message.Trim());
             // Field order: SCA header and number, then first octet, message reference, address
             // length and type, destination, PID, DCS 08 (UCS-2), validity period, user-data

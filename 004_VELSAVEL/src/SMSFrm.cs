@@ -65,9 +65,20 @@ namespace VELSAVEL
             Application.DoEvents();//程序运行下一步并发送相应
 
             // OpenPort either returns an opened port or throws, so the null branch below never
-            // runs; bad settings, or non-numeric combo text in Convert.ToInt32, surface as an
-            // unhandled exception.
-            port = smshelper.OpenPort(this.cboPortName.Text, Convert.ToInt32(this.cboBaudRate.Text), Convert.ToInt32(this.cboDataBits.Text), 300, 300);//打开端口
+            // runs; bad settings, or empty or non-numeric combo text in Convert.ToInt32, are
+            // reported here and leave the program unconnected.
+            try
+            {
+                smshelper.ClosePort(port);//先关闭上次连接的端口
+                port = smshelper.OpenPort(this.cboPortName.Text, Convert.ToInt32(this.cboBaudRate.Text), Convert.ToInt32(this.cboDataBits.Text), 300, 300);//打开端口
+            }
+            catch (Exception ex)
+            {
+                this.lblConnectionStatus.Text = "还没有连接上....";
+                Cursor.Current = Cursors.Default;
+                MessageBox.Show("Invalid port settings: " + ex.Message);
+                return;
+            }
 
             if (port != null)
             {
@@ -129,7 +140,16 @@ namespace VELSAVEL
         private void btnRead_Click(object sender, EventArgs e)
         {
             //读取短信
-            objShortMessageCollection = smshelper.ReadSMS(port);
+            try
+            {
+                objShortMessageCollection = smshelper.ReadSMS(port);
+            }
+            catch (Exception ex)
+            {
+                // Not connected, or the modem gave no message list.
+                MessageBox.Show("读取短信失败：" + ex.Message);
+                return;
+            }
             this.lvwMessages.Items.Clear();
             foreach (ShortMessage sms in objShortMessageCollection)
             {

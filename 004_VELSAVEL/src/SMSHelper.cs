@@ -290,15 +290,16 @@ namespace VELSAVEL
                 // the user data. Example: 5 characters give 10 data bytes, so "AT+CMGS=25".
                 string command = "AT+CMGS=" + (15 + length);
                 recievedData = ExecCommand(port, command, 600);
-
+                // The PDU goes only after the modem's "> " prompt; without it nothing is sent.
+                if (recievedData == null || !recievedData.EndsWith("\r\n> "))
+                    return false;
 
                 // Ctrl-Z (0x1A) ends the PDU input and makes the modem send it.
                 string cmd = new string((char)(26), 1);
                 command = PDU + cmd;
                 //发送短信PDU编码信息
-                ExecCommand(port, command, 6000);
-                // Returns true even when ExecCommand returned null, because ExecCommand swallows
-                // its own failures; false comes only from an exception here, such as in encoding.
+                // A null reply (ERROR, timeout or a closed port) means the message was not sent.
+                isSended = ExecCommand(port, command, 6000) != null;
                 return isSended;
             }
             catch
