@@ -41,7 +41,8 @@ namespace NordaNor
             {
                 diCurrentlyData.lstBmp.Add(pdb.GetImage(diCurrentlyData.lstImagePath[i]));
             }
-            // Paging always restarts at the first picture, matching tBar1/tBar2 starting disabled.
+            // Paging always restarts at the first picture, matching tBarFirst and tBarPrevious
+            // starting disabled.
             diCurrentlyData.Index = 0;
 		}
 
@@ -72,12 +73,12 @@ namespace NordaNor
             this.imageList = new System.Windows.Forms.ImageList();
             this.toolBar = new System.Windows.Forms.ToolBar();
             this.tBarReturn = new System.Windows.Forms.ToolBarButton();
-            this.toolBarButton1 = new System.Windows.Forms.ToolBarButton();
-            this.tBar1 = new System.Windows.Forms.ToolBarButton();
-            this.tBar2 = new System.Windows.Forms.ToolBarButton();
-            this.tBar3 = new System.Windows.Forms.ToolBarButton();
-            this.tBar4 = new System.Windows.Forms.ToolBarButton();
-            this.toolBarButton2 = new System.Windows.Forms.ToolBarButton();
+            this.tBarSeparator = new System.Windows.Forms.ToolBarButton();
+            this.tBarFirst = new System.Windows.Forms.ToolBarButton();
+            this.tBarPrevious = new System.Windows.Forms.ToolBarButton();
+            this.tBarNext = new System.Windows.Forms.ToolBarButton();
+            this.tBarLast = new System.Windows.Forms.ToolBarButton();
+            this.tBarAdd = new System.Windows.Forms.ToolBarButton();
             this.tBarAbout = new System.Windows.Forms.ToolBarButton();
             this.SuspendLayout();
             // 
@@ -95,12 +96,12 @@ namespace NordaNor
             // toolBar
             // 
             this.toolBar.Buttons.Add(this.tBarReturn);
-            this.toolBar.Buttons.Add(this.toolBarButton1);
-            this.toolBar.Buttons.Add(this.tBar1);
-            this.toolBar.Buttons.Add(this.tBar2);
-            this.toolBar.Buttons.Add(this.tBar3);
-            this.toolBar.Buttons.Add(this.tBar4);
-            this.toolBar.Buttons.Add(this.toolBarButton2);
+            this.toolBar.Buttons.Add(this.tBarSeparator);
+            this.toolBar.Buttons.Add(this.tBarFirst);
+            this.toolBar.Buttons.Add(this.tBarPrevious);
+            this.toolBar.Buttons.Add(this.tBarNext);
+            this.toolBar.Buttons.Add(this.tBarLast);
+            this.toolBar.Buttons.Add(this.tBarAdd);
             this.toolBar.Buttons.Add(this.tBarAbout);
             this.toolBar.ImageList = this.imageList;
             this.toolBar.Name = "toolBar";
@@ -111,37 +112,37 @@ namespace NordaNor
             this.tBarReturn.ImageIndex = 4;
             this.tBarReturn.ToolTipText = "返回";
             // 
-            // toolBarButton1
+            // tBarSeparator
             // 
-            this.toolBarButton1.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
+            this.tBarSeparator.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
             // 
-            // tBar1
+            // tBarFirst
             // 
-            this.tBar1.Enabled = false;
-            this.tBar1.ImageIndex = 0;
-            this.tBar1.ToolTipText = "最前";
+            this.tBarFirst.Enabled = false;
+            this.tBarFirst.ImageIndex = 0;
+            this.tBarFirst.ToolTipText = "最前";
             // 
-            // tBar2
+            // tBarPrevious
             // 
-            this.tBar2.Enabled = false;
-            this.tBar2.ImageIndex = 1;
-            this.tBar2.ToolTipText = "前一个";
+            this.tBarPrevious.Enabled = false;
+            this.tBarPrevious.ImageIndex = 1;
+            this.tBarPrevious.ToolTipText = "前一个";
             // 
-            // tBar3
+            // tBarNext
             // 
-            this.tBar3.ImageIndex = 2;
-            this.tBar3.ToolTipText = "下一个";
+            this.tBarNext.ImageIndex = 2;
+            this.tBarNext.ToolTipText = "下一个";
             // 
-            // tBar4
+            // tBarLast
             // 
-            this.tBar4.ImageIndex = 3;
-            this.tBar4.ToolTipText = "最后";
+            this.tBarLast.ImageIndex = 3;
+            this.tBarLast.ToolTipText = "最后";
             // 
-            // toolBarButton2
+            // tBarAdd
             // 
-            this.toolBarButton2.ImageIndex = 6;
-            this.toolBarButton2.Tag = "";
-            this.toolBarButton2.ToolTipText = "添加图片";
+            this.tBarAdd.ImageIndex = 6;
+            this.tBarAdd.Tag = "";
+            this.tBarAdd.ToolTipText = "添加图片";
             // 
             // tBarAbout
             // 
@@ -168,12 +169,12 @@ namespace NordaNor
 		private System.Windows.Forms.ImageList imageList;
 		private System.Windows.Forms.ToolBar toolBar;
 		private System.Windows.Forms.ToolBarButton tBarReturn;
-		private System.Windows.Forms.ToolBarButton toolBarButton1;
-		private System.Windows.Forms.ToolBarButton tBar1;
-		private System.Windows.Forms.ToolBarButton tBar2;
-		private System.Windows.Forms.ToolBarButton tBar3;
-		private System.Windows.Forms.ToolBarButton tBar4;
-		private System.Windows.Forms.ToolBarButton toolBarButton2;
+		private System.Windows.Forms.ToolBarButton tBarSeparator;
+		private System.Windows.Forms.ToolBarButton tBarFirst;
+		private System.Windows.Forms.ToolBarButton tBarPrevious;
+		private System.Windows.Forms.ToolBarButton tBarNext;
+		private System.Windows.Forms.ToolBarButton tBarLast;
+		private System.Windows.Forms.ToolBarButton tBarAdd;
 		private System.Windows.Forms.ToolBarButton tBarAbout;		
 		#endregion
 
@@ -189,16 +190,16 @@ namespace NordaNor
 					Close();
 					break;
 				case "最前":						
-					Move(PhotoDB.MoveType.MoveFrist);
+					MovePicture(PhotoDB.MoveType.MoveFrist);
 					break;
 				case "前一个":
-					Move(PhotoDB.MoveType.MoveUp);	
+					MovePicture(PhotoDB.MoveType.MoveUp);	
 					break;
 				case "下一个":
-					Move(PhotoDB.MoveType.MoveDown);
+					MovePicture(PhotoDB.MoveType.MoveDown);
 					break;
 				case "最后":
-					Move(PhotoDB.MoveType.MoveLast);
+					MovePicture(PhotoDB.MoveType.MoveLast);
 					break;
 				case "关于":
 					MessageBox.Show("电子相册系统\n");
@@ -245,65 +246,65 @@ namespace NordaNor
 			}
 		}
 
-		private void Move(PhotoDB.MoveType type)
+		private void MovePicture(PhotoDB.MoveType type)
 		{
 			switch(type)
 			{
 				case PhotoDB.MoveType.MoveFrist:
 					diCurrentlyData.Index = 0;
-                    tBar1.Enabled = false;
-					tBar2.Enabled = false;
-					tBar3.Enabled = true;
-					tBar4.Enabled = true;
+                    tBarFirst.Enabled = false;
+					tBarPrevious.Enabled = false;
+					tBarNext.Enabled = true;
+					tBarLast.Enabled = true;
 					break;
 				case PhotoDB.MoveType.MoveUp:
                     // Index is decremented first and then clamped at 0; buttons for moving back
                     // are disabled once at the first picture.
                     diCurrentlyData.Index = diCurrentlyData.Index - 1;
-                    tBar3.Enabled = true;
-                    tBar4.Enabled = true;
+                    tBarNext.Enabled = true;
+                    tBarLast.Enabled = true;
 					if(diCurrentlyData.Index<0)
 					{
 						diCurrentlyData.Index=0;
 					}
                     if (diCurrentlyData.Index < 1)
 					{
-						tBar1.Enabled = false;
-						tBar2.Enabled = false;
+						tBarFirst.Enabled = false;
+						tBarPrevious.Enabled = false;
 					}
 					else
 					{
-						tBar1.Enabled = true;
-						tBar2.Enabled = true;
+						tBarFirst.Enabled = true;
+						tBarPrevious.Enabled = true;
 					}
 					break;
 				case PhotoDB.MoveType.MoveDown:
                     // Clamped to Count - 1; with Count 5, Index above 3 (i.e. 4) disables the
                     // forward buttons.
                     diCurrentlyData.Index = diCurrentlyData.Index + 1;
-                    tBar1.Enabled = true;
-                    tBar2.Enabled = true;
+                    tBarFirst.Enabled = true;
+                    tBarPrevious.Enabled = true;
                     if (diCurrentlyData.Index > diCurrentlyData.Count - 1)
 					{
                         diCurrentlyData.Index = diCurrentlyData.Count - 1;
 					}
                     if (diCurrentlyData.Index > diCurrentlyData.Count - 2)
 					{
-						tBar3.Enabled = false;
-						tBar4.Enabled = false;
+						tBarNext.Enabled = false;
+						tBarLast.Enabled = false;
 					}
 					else
 					{
-						tBar3.Enabled = true;
-						tBar4.Enabled = true;
+						tBarNext.Enabled = true;
+						tBarLast.Enabled = true;
 					}
 					break;
 				case PhotoDB.MoveType.MoveLast:
 					diCurrentlyData.Index = diCurrentlyData.Count - 1;
-					tBar3.Enabled = false;
-					tBar4.Enabled = false;
-					tBar1.Enabled = true;
-					tBar2.Enabled = true;
+					tBarNext.Enabled = false;
+					tBarLast.Enabled = false;
+					tBarFirst.Enabled = true;
+					tBarPrevious.Enabled = true;
 					break;
 			}
 			// Repaint so InfoFrm_Paint picks up the new Index.

@@ -37,7 +37,7 @@ namespace NordaNor
 			// A null result (failed load) makes the foreach below throw.
 			DI = xdb.XMLDeserialize(@"\Program Files\FilePath\PicFile.xml");
 			pdb = new PhotoDB();
-			pdb.GetDataInfosByImageData(Width, Height);
+			pdb.CreateBackBuffer(Width, Height);
 			bitmap = pdb.bitmap;
 			graphics = pdb.graphics;
 
@@ -133,7 +133,7 @@ namespace NordaNor
 				// the centre thumbnail counts as a tap.
 				fWidth = e.X - fStartX;
 				bWay = fWidth>0;
-				fWidth = (float)System.Math.Abs(fWidth);
+				fWidth = System.Math.Abs(fWidth);
 
 				if(fWidth>intMoveSpace)
 				{

@@ -52,7 +52,7 @@ namespace NordaNor
 
 
 		//绘制界面
-		public void GetDataInfosByImageData(int width, int height)
+		public void CreateBackBuffer(int width, int height)
 		{
 			// Back buffer sized to the window at creation; the main form draws into it and blits
 			// it in one call.
