@@ -37,7 +37,7 @@ namespace UserSyn
                 return null;
             }
         }
-        public int ExcuteSql(string Sql, SqlCeParameter[] paras)
+        public int ExecuteSql(string Sql, SqlCeParameter[] paras)
         {
             int result = 0;
             SqlCeConnection con = this.GetConnection();

@@ -6,18 +6,18 @@ namespace UserSyn
     class UserBusiness
     {
         DataGrid dgridUser;
-        BindingSource Bding;
+        BindingSource bdsUser;
         public UserBusiness()
         {
         }
         /// <summary>
         /// Only this constructor sets the binding source and grid; an instance made with the
-        /// parameterless one throws in UpdateGird.
+        /// parameterless one throws in UpdateGrid.
         /// </summary>
         public UserBusiness(BindingSource bds,DataGrid dgrid)
         {
             dgridUser = dgrid;
-            Bding = bds;
+            bdsUser = bds;
         }
         #region
         public DataSet GetUserData()
@@ -37,7 +37,7 @@ namespace UserSyn
             paras[2] = new SqlCeParameter("@email", email);
             // Returns the affected row count, or 0 when the database reports an error, so 0 means
             // nothing was inserted.
-            return db.ExcuteSql(sql, paras);
+            return db.ExecuteSql(sql, paras);
         }
         public int UpdateUserDataByUserID(string userid, string username, string phone, string email)
         {
@@ -49,7 +49,7 @@ namespace UserSyn
             paras[2] = new SqlCeParameter("@email", email);
             // UserID is passed as a string and left for the database to convert when comparing.
             paras[3] = new SqlCeParameter("@userid", userid);
-            return db.ExcuteSql(sql, paras);
+            return db.ExecuteSql(sql, paras);
         }
         /// <summary>
         /// Returns 0 both when no row matches the id and when the delete fails.
@@ -60,17 +60,17 @@ namespace UserSyn
             string sql = "delete UserInfo where UserID=@userid";
             SqlCeParameter[] paras = new SqlCeParameter[1];
             paras[0] = new SqlCeParameter("@userid", userid);
-            return db.ExcuteSql(sql, paras);
+            return db.ExecuteSql(sql, paras);
         }
-        public void UpdateGird()
+        public void UpdateGrid()
         {
             DataSet ds = GetUserData();
             if (ds == null)
                 return;
             // Rebinds the grid to a fresh query on each call; when the load fails, the grid keeps
             // whatever it showed before.
-            Bding.DataSource = ds.Tables[0].DefaultView;
-            dgridUser.DataSource = Bding;
+            bdsUser.DataSource = ds.Tables[0].DefaultView;
+            dgridUser.DataSource = bdsUser;
         }
         #endregion
     }

@@ -30,7 +30,7 @@ namespace UserSyn
 
         private void UserFrm_Load(object sender, EventArgs e)
         {
-            userBusiness.UpdateGird();
+            userBusiness.UpdateGrid();
         }
 
         //選取的資料列填入文字方塊
@@ -47,7 +47,7 @@ namespace UserSyn
         private void btnInsert_Click(object sender, EventArgs e)
         {
             userBusiness.InsertUserData(txtUserName.Text, txtPhone.Text, txtEmail.Text);
-            userBusiness.UpdateGird();
+            userBusiness.UpdateGrid();
         }
 
         private void btnUpdate_Click(object sender, EventArgs e)
@@ -56,7 +56,7 @@ namespace UserSyn
             if (row == null)
                 return;
             userBusiness.UpdateUserDataByUserID(row["UserID"].ToString(), txtUserName.Text, txtPhone.Text, txtEmail.Text);
-            userBusiness.UpdateGird();
+            userBusiness.UpdateGrid();
         }
 
         private void btnDelete_Click(object sender, EventArgs e)
@@ -65,7 +65,7 @@ namespace UserSyn
             if (row == null)
                 return;
             userBusiness.DeleteUserDataByUserID(row["UserID"].ToString());
-            userBusiness.UpdateGird();
+            userBusiness.UpdateGrid();
         }
 
         #region Windows Form 設計工具產生的程式碼
