@@ -80,9 +80,9 @@ namespace Tests
 
             Assert.Equal(2, messages.Count);
             Assert.Equal(new[] { "已读", "13912345678", "26年12月14日05:30:15", "你好" },
-                new[] { messages[0].SMSStatus, messages[0].SMSPhoneNo, messages[0].SMSDataTime, messages[0].SMSContent });
+                new[] { messages[0].SMSStatus, messages[0].SMSPhoneNo, messages[0].SMSDateTime, messages[0].SMSContent });
             Assert.Equal(new[] { "未读", "13800138000", "26年12月14日09:01:05", "早上好" },
-                new[] { messages[1].SMSStatus, messages[1].SMSPhoneNo, messages[1].SMSDataTime, messages[1].SMSContent });
+                new[] { messages[1].SMSStatus, messages[1].SMSPhoneNo, messages[1].SMSDateTime, messages[1].SMSContent });
         }
 
         [Fact]

@@ -66,8 +66,8 @@ namespace VELSAVEL
             byte[] bytes = System.Text.Encoding.Unicode.GetBytes(smsg);
             for (int i = 0; i < bytes.Length; i = i + 2)
             {
-                t1 = ((byte)(bytes[i])).ToString("X2");
-                t2 = ((byte)(bytes[i + 1])).ToString("X2");
+                t1 = bytes[i].ToString("X2");
+                t2 = bytes[i + 1].ToString("X2");
                 // Writes the high byte before the low one, turning the text into big-endian UCS-2
                 // hex. Example: 'A' (0x0041) gives "0041".
                 temp = temp + t2 + t1;
@@ -95,7 +95,7 @@ namespace VELSAVEL
             // encoded below.
             length = Message.Trim().Length * 2;
             //计算编码字节数
-            lenm = (length).ToString("X");
+            lenm = length.ToString("X");
             // Pads to two hex digits only below 16; a value of 256 or more would give three digits
             // and shift every later field.
             if (length < 16)
@@ -132,7 +132,7 @@ namespace VELSAVEL
         /// </summary>
         /// <param name="SMS"></param>
         /// <returns></returns>
-        public string GetTelphone(String SMS)
+        public string GetTelephone(String SMS)
         {
             // Reads 12 swapped characters holding an 11-digit number plus the F pad.
             string phone = SMS.Substring(26, 12);
@@ -152,7 +152,7 @@ namespace VELSAVEL
         /// </summary>
         /// <param name="SMS"></param>
         /// <returns></returns>
-        public string GetTelphoneA1(String SMS)
+        public string GetTelephoneA1(String SMS)
         {
             string phone = SMS.Substring(24, 12);
             string dhhm = "";
@@ -162,7 +162,7 @@ namespace VELSAVEL
                 dhhm += phone[i];
             }
             // Here the second-to-last character is appended; the caller still removes two
-            // characters, so the result differs from GetTelphone's.
+            // characters, so the result differs from GetTelephone's.
             dhhm += phone[phone.Length - 2];
             return dhhm;
         }
@@ -171,7 +171,7 @@ namespace VELSAVEL
         /// </summary>
         /// <param name="SMS"></param>
         /// <returns></returns>
-        public string GetDataTime(string SMS)
+        public string GetDateTime(string SMS)
         {
             // The timestamp starts at character 42 (40 in the A1 layout). Only the first six
             // semi-octet pairs are read (year to second); the time-zone octet is ignored.
@@ -193,7 +193,7 @@ namespace VELSAVEL
         /// </summary>
         /// <param name="SMS"></param>
         /// <returns></returns>
-        public string GetDataTimeA1(string SMS)
+        public string GetDateTimeA1(string SMS)
         {
             string temp = SMS.Substring(40, 12);
             string dt = "";

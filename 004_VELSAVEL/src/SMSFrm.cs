@@ -155,7 +155,7 @@ namespace VELSAVEL
             {
                 ListViewItem li = new ListViewItem(sms.SMSStatus);
                 li.SubItems.Add(sms.SMSPhoneNo);
-                li.SubItems.Add(sms.SMSDataTime);
+                li.SubItems.Add(sms.SMSDateTime);
                 li.SubItems.Add(sms.SMSContent);
                 lvwMessages.Items.Add(li);
             }

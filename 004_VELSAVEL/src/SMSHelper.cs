@@ -219,7 +219,7 @@ namespace VELSAVEL
                 Match m = r.Match(input);
                 while (m.Success)
                 {
-                    string temp = m.Groups[5].Value.ToString();
+                    string temp = m.Groups[5].Value;
                     // Messages whose DCS is not UCS-2 are skipped, not decoded.
                     if (objPduEncodeDecode.IsPDU(temp))//如果是PDU
                     {
@@ -235,9 +235,9 @@ namespace VELSAVEL
                         if (objPduEncodeDecode.IsA1TypeNo(temp))
                         {
                             //得到格式化的时间
-                            objShortMessage.SMSDataTime = objPduEncodeDecode.GetDataTimeA1(temp);
+                            objShortMessage.SMSDateTime = objPduEncodeDecode.GetDateTimeA1(temp);
                             //得到A1格式的电话号码信息
-                            string phoneNo = objPduEncodeDecode.GetTelphoneA1(temp);
+                            string phoneNo = objPduEncodeDecode.GetTelephoneA1(temp);
                             objShortMessage.SMSPhoneNo = phoneNo.Substring(0, phoneNo.Length - 2);
                             //获取A1格式的短信内容
                             objShortMessage.SMSContent = objPduEncodeDecode.GetContentA1(temp);
@@ -247,8 +247,8 @@ namespace VELSAVEL
                         }
                         else
                         {
-                            objShortMessage.SMSDataTime = objPduEncodeDecode.GetDataTime(temp);
-                            string phoneNo = objPduEncodeDecode.GetTelphone(temp);
+                            objShortMessage.SMSDateTime = objPduEncodeDecode.GetDateTime(temp);
+                            string phoneNo = objPduEncodeDecode.GetTelephone(temp);
                             objShortMessage.SMSPhoneNo = phoneNo.Substring(0, phoneNo.Length - 2);
                             objShortMessage.SMSContent = objPduEncodeDecode.GetContent(temp);
                             ShortMessageCollection.Add(objShortMessage);

@@ -12,7 +12,7 @@ namespace VELSAVEL
         /// <summary>
         /// Stored as already formatted text, not a DateTime.
         /// </summary>
-        private string smsdatatime;//短信日期时间
+        private string smsdatetime;//短信日期时间
         /// <summary>
         /// Holds the sender number with the PDU padding removed.
         /// </summary>
@@ -21,15 +21,15 @@ namespace VELSAVEL
         /// <summary>
         /// 时间日期
         /// </summary>
-        public string SMSDataTime
+        public string SMSDateTime
         {
             get
             {
-                return this.smsdatatime;
+                return this.smsdatetime;
             }
             set
             {
-                this.smsdatatime = value;
+                this.smsdatetime = value;
             }
         }
         /// <summary>
